@@ -1,0 +1,50 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class SpawnpointContainer : MonoBehaviour
+{
+	[HideInInspector]
+	public Transform[] spawnpoints;
+	public Color spawnpointColor = new Color(1f, 0f, 0f, 0.5f);
+
+	private void OnDrawGizmos()
+	{
+		Gizmos.color = spawnpointColor;
+		if (spawnpoints.Length > 0)
+		{
+			for (int i = 1; i < this.spawnpoints.Length; i++)
+			{
+				Gizmos.DrawSphere(this.spawnpoints[i].position, 0.5f);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Rebuilt every frame, in edit mode too; entry 0 is this object itself, so the gizmos start at
+	/// index 1.
+	/// </summary>
+	private void Update()
+	{
+		Transform[] componentsInChildren = GetComponentsInChildren<Transform>();
+		spawnpoints = new Transform[componentsInChildren.Length];
+		for (int i = 0; i < this.spawnpoints.Length; i++)
+		{
+			spawnpoints[i] = componentsInChildren[i];
+		}
+		int num = 1;
+		Transform[] array = componentsInChildren;
+		for (int j = 0; j < array.Length; j++)
+		{
+			Transform transform = array[j];
+			if (transform != base.transform)
+			{
+				Transform spawnpoint = transform;
+				int spawnpointIndex = num;
+				num = spawnpointIndex + 1;
+				// Children are numbered from 01 in hierarchy order, so each name matches its index
+				// in spawnpoints.
+				spawnpoint.name = spawnpointIndex.ToString("00");
+			}
+		}
+	}
+}
