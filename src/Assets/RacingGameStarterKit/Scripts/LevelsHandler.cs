@@ -29,6 +29,7 @@ namespace Assets.RacingGameStarterKit.Scripts
 			// currentLevel must be between 1 and levels.Count, because it indexes
 			// levels[currentLevel - 1]; level 1 uses levels[0].
 			currentLevel = PlayerPrefs.GetInt("current_level");
+			setRace();
 		}
 
 		private IEnumerator Start()
