@@ -45,6 +45,8 @@ namespace Tests
 			Assert.Contains("Banner is loaded", Log);
 			Assert.Contains("Interstitial is loaded", Log);
 			Assert.Contains("Reward video is created", Log);
+			SceneManager.LoadScene("Loading");
+			Assert.Equal(2, Logged("Preloading ads"));
 			Manager.Hide<AdmobBanner>();
 			Assert.Contains("BannerView is set hidden", Log);
 			Manager.Reset<AdmobInterstitial>();
