@@ -26,9 +26,9 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
-			foreach (MonoBehaviour behaviour in Running().Where(b => !b.started).ToList())
+			foreach (MonoBehaviour behaviour in Running())
 			{
-				if (!behaviour.live)
+				if (!behaviour.live || behaviour.started)
 				{
 					continue;
 				}
