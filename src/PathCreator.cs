@@ -32,11 +32,11 @@ public class PathCreator : MonoBehaviour
 		{
 			nodes[i] = componentsInChildren[i];
 		}
-		for (int j = 0; j < this.nodes.Length; j++)
+		for (int j = 1; j < this.nodes.Length; j++)
 		{
-			// Subtracting Vector3.down lifts the line one unit; the modulo links the last node
-			// back to the first.
-			Debug.DrawLine(this.nodes[j].position - Vector3.down, this.nodes[(j + 1) % this.nodes.Length].position - Vector3.down, pathColor);
+			// Subtracting Vector3.down lifts the line one unit; the modulo links the last child
+			// node back to the first, leaving out entry 0.
+			Debug.DrawLine(this.nodes[j].position - Vector3.down, this.nodes[j % (this.nodes.Length - 1) + 1].position - Vector3.down, pathColor);
 		}
 		int num = 0;
 		Transform[] array = componentsInChildren;

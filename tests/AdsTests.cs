@@ -122,7 +122,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void RewardVideoRunsTheInspectorListenersAndReloadsOnlyWhenAsked()
+		public void RewardVideoRunsCodeAndInspectorListenersAndReloadsOnlyWhenAsked()
 		{
 			AdmobSample sample = Demo();
 			int codeListenerCalls = 0;
@@ -131,12 +131,12 @@ namespace Tests
 			video.Create();
 			video.Load();
 			video.Show();
-			Assert.Equal(0, codeListenerCalls);
+			Assert.Equal(1, codeListenerCalls);
 
 			UnityEventTools.AddPersistentListener(video.OnRewardedEvent, sample.CustomRewardHandler1);
 			video.Show();
 			Assert.Equal(1, Logged("Custom reward 1"));
-			Assert.Equal(1, codeListenerCalls);
+			Assert.Equal(2, codeListenerCalls);
 
 			video.ReloadOnClose = false;
 			video.Show();

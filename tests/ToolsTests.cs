@@ -86,14 +86,14 @@ namespace Tests
 					{
 						HttpListenerContext call = server.GetContext();
 						string body = new StreamReader(call.Request.InputStream).ReadToEnd();
-						byte[] reply = Encoding.UTF8.GetBytes(call.Request.HttpMethod == "POST" ? call.Request.ContentType + " " + body : "{\"name\":\"track\"}");
+						byte[] reply = Encoding.UTF8.GetBytes(call.Request.HttpMethod == "POST" ? call.Request.ContentType + " " + body : "{\"name\":\"Nürburg\"}");
 						call.Response.OutputStream.Write(reply, 0, reply.Length);
 						call.Response.Close();
 					}
 				});
 
-				Assert.Equal("{\"name\":\"track\"}", WebCallsManager.ServiceGetString(uri));
-				Assert.Equal("track", WebCallsManager.ServiceGetObject<Dictionary<string, string>>(uri)["name"]);
+				Assert.Equal("{\"name\":\"Nürburg\"}", WebCallsManager.ServiceGetString(uri));
+				Assert.Equal("Nürburg", WebCallsManager.ServiceGetObject<Dictionary<string, string>>(uri)["name"]);
 				Assert.Equal("application/json {\"name\":\"PersistentData\"}", WebCallsManager.ServicePost(Resources.Load("SmartAssets/PersistentData"), uri));
 			}
 

@@ -33,7 +33,7 @@ namespace Assets.Sdk.Source.Utility
 				try
 				{
 					byte[] data = webClient.DownloadData(uri);
-					string value = Encoding.ASCII.GetString(data);
+					string value = Encoding.UTF8.GetString(data);
 					T val = JsonConvert.DeserializeObject<T>(value);
 					return val;
 				}
@@ -51,7 +51,7 @@ namespace Assets.Sdk.Source.Utility
 				try
 				{
 					byte[] data = webClient.DownloadData(uri);
-					return Encoding.ASCII.GetString(data);
+					return Encoding.UTF8.GetString(data);
 				}
 				catch (Exception ex)
 				{

@@ -168,9 +168,7 @@ namespace Assets.Sdk.Source.AdNetworks.Admob
         private void OnRewarded(object sender, EventArgs args)
         {
             Debug.Log("Reward video is rewarded");
-            // Only listeners set in the Inspector are counted, so listeners added from code alone
-            // are not called.
-            if (OnRewardedEvent != null && OnRewardedEvent.GetPersistentEventCount() > 0)
+            if (OnRewardedEvent != null)
             {
                 OnRewardedEvent.Invoke();
             }
