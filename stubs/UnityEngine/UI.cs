@@ -45,14 +45,6 @@ namespace UnityEngine.Events
 			runtime.Add(call);
 		}
 
-		/// <summary>
-		/// Counts the listeners set in the inspector only.
-		/// </summary>
-		public int GetPersistentEventCount()
-		{
-			return persistent.Count;
-		}
-
 		public void Invoke()
 		{
 			persistent.Concat(runtime).ToList().ForEach(call => call());
