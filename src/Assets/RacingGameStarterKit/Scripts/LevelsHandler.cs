@@ -42,7 +42,6 @@ namespace Assets.RacingGameStarterKit.Scripts
 			playerController = getPlayerController();
 			setPlayerStrength();
 			setOpponentsStrength();
-			yield break;
 		}
 
 		/// <summary>
@@ -50,15 +49,15 @@ namespace Assets.RacingGameStarterKit.Scripts
 		/// </summary>
 		private Car_Controller[] getAIOpponents()
 		{
-			GameObject[] array = GameObject.FindGameObjectsWithTag("Opponent");
-			Car_Controller[] array2 = new Car_Controller[array.Length];
-			if (array.Length > 0)
+			GameObject[] opponents = GameObject.FindGameObjectsWithTag("Opponent");
+			Car_Controller[] opponentControllers = new Car_Controller[opponents.Length];
+			if (opponents.Length > 0)
 			{
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < opponents.Length; i++)
 				{
-					array2[i] = array[i].GetComponent<Car_Controller>();
+					opponentControllers[i] = opponents[i].GetComponent<Car_Controller>();
 				}
-				return array2;
+				return opponentControllers;
 			}
 			Debug.Log("Kill John Lenon");
 			return new Car_Controller[0];
@@ -67,42 +66,38 @@ namespace Assets.RacingGameStarterKit.Scripts
 		private Car_Controller getPlayerController()
 		{
 			// Needs an object tagged "Player" that has a Car_Controller.
-			GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-			Car_Controller component = gameObject.GetComponent<Car_Controller>();
-			return component;
+			return GameObject.FindGameObjectWithTag("Player").GetComponent<Car_Controller>();
 		}
 
 		private void setRace()
 		{
-			int num = this.currentLevel - 1;
-			this.raceManager._raceType = this.levels[num].setLevelRaceSettings().raceType;
-			this.raceManager.totalLaps = this.levels[num].setLevelRaceSettings().totalLaps;
-			this.raceManager.totalRacers = this.levels[num].setLevelRaceSettings().totalRacers;
-			UnityEngine.Debug.Log("Loaded Race data for level " + this.currentLevel);
+			int levelIndex = this.currentLevel - 1;
+			this.raceManager._raceType = this.levels[levelIndex].setLevelRaceSettings().raceType;
+			this.raceManager.totalLaps = this.levels[levelIndex].setLevelRaceSettings().totalLaps;
+			this.raceManager.totalRacers = this.levels[levelIndex].setLevelRaceSettings().totalRacers;
+			Debug.Log("Loaded Race data for level " + this.currentLevel);
 		}
 
 		private void setOpponentsStrength()
 		{
-			int num = this.currentLevel - 1;
+			int levelIndex = this.currentLevel - 1;
 			if (this.aiControllers.Length > 0)
 			{
-				Car_Controller[] array = this.aiControllers;
-				for (int i = 0; i < array.Length; i++)
+				foreach (Car_Controller opponentController in this.aiControllers)
 				{
-					Car_Controller car_Controller = array[i];
-					car_Controller.engineTorque = this.levels[num].setLevelOpponentsSettings().opponentCarTorque;
-					car_Controller.topSpeed = this.levels[num].setLevelOpponentsSettings().opponentCarTopSpeed;
-					car_Controller.boost = this.levels[num].setLevelOpponentsSettings().opponentCarBoost;
+					opponentController.engineTorque = this.levels[levelIndex].setLevelOpponentsSettings().opponentCarTorque;
+					opponentController.topSpeed = this.levels[levelIndex].setLevelOpponentsSettings().opponentCarTopSpeed;
+					opponentController.boost = this.levels[levelIndex].setLevelOpponentsSettings().opponentCarBoost;
 				}
 			}
 		}
 
 		private void setPlayerStrength()
 		{
-			int num = this.currentLevel - 1;
-			this.playerController.engineTorque = this.levels[num].setLevelPlayerSettings().playerCarTorque;
-			this.playerController.topSpeed = this.levels[num].setLevelPlayerSettings().playerCarTopSpeed;
-			this.playerController.boost = this.levels[num].setLevelPlayerSettings().playerCarBoost;
+			int levelIndex = this.currentLevel - 1;
+			this.playerController.engineTorque = this.levels[levelIndex].setLevelPlayerSettings().playerCarTorque;
+			this.playerController.topSpeed = this.levels[levelIndex].setLevelPlayerSettings().playerCarTopSpeed;
+			this.playerController.boost = this.levels[levelIndex].setLevelPlayerSettings().playerCarBoost;
 		}
 
 		/// <summary>
@@ -113,9 +108,9 @@ namespace Assets.RacingGameStarterKit.Scripts
 		{
 			if (this.levels.Count > 0)
 			{
-				foreach (Level current in this.levels)
+				foreach (Level level in this.levels)
 				{
-					current.setDefaultValues();
+					level.setDefaultValues();
 				}
 			}
 		}
