@@ -11,19 +11,16 @@ public class CameraSwitcher : MonoBehaviour
 
 	private void Start()
 	{
-		PlayerCamera playerCamera = UnityEngine.Object.FindObjectOfType(typeof(PlayerCamera)) as PlayerCamera;
+		PlayerCamera playerCamera = FindObjectOfType<PlayerCamera>();
 		cameras.Add(playerCamera.GetComponent<Camera>());
 		if (base.transform.GetComponentInChildren<Camera>())
 		{
-			Camera[] componentsInChildren = base.transform.GetComponentsInChildren<Camera>();
-			Camera[] array = componentsInChildren;
-			for (int i = 0; i < array.Length; i++)
+			foreach (Camera camera in base.transform.GetComponentsInChildren<Camera>())
 			{
-				Camera camera2 = array[i];
-				cameras.Add(camera2);
+				cameras.Add(camera);
 				// Child cameras get depth -1, the same as PlayerCamera, so only the enabled flag
 				// decides which one shows.
-				camera2.GetComponent<Camera>().depth = -1f;
+				camera.depth = -1f;
 			}
 		}
 		EnableCamera(0);

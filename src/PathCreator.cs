@@ -38,18 +38,14 @@ public class PathCreator : MonoBehaviour
 			// node back to the first, leaving out entry 0.
 			Debug.DrawLine(this.nodes[j].position - Vector3.down, this.nodes[j % (this.nodes.Length - 1) + 1].position - Vector3.down, pathColor);
 		}
-		int num = 0;
-		Transform[] array = componentsInChildren;
-		for (int k = 0; k < array.Length; k++)
+		int nodeIndex = 0;
+		foreach (Transform node in componentsInChildren)
 		{
-			Transform transform = array[k];
-			if (transform != base.transform)
+			if (node != base.transform)
 			{
-				Transform node = transform;
-				int nodeIndex = num;
-				num = nodeIndex + 1;
 				// Children are renamed 000, 001 and so on, in hierarchy order.
 				node.name = nodeIndex.ToString("000");
+				nodeIndex++;
 			}
 		}
 	}

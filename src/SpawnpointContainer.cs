@@ -31,19 +31,15 @@ public class SpawnpointContainer : MonoBehaviour
 		{
 			spawnpoints[i] = componentsInChildren[i];
 		}
-		int num = 1;
-		Transform[] array = componentsInChildren;
-		for (int j = 0; j < array.Length; j++)
+		int spawnpointIndex = 1;
+		foreach (Transform spawnpoint in componentsInChildren)
 		{
-			Transform transform = array[j];
-			if (transform != base.transform)
+			if (spawnpoint != base.transform)
 			{
-				Transform spawnpoint = transform;
-				int spawnpointIndex = num;
-				num = spawnpointIndex + 1;
 				// Children are numbered from 01 in hierarchy order, so each name matches its index
 				// in spawnpoints.
 				spawnpoint.name = spawnpointIndex.ToString("00");
+				spawnpointIndex++;
 			}
 		}
 	}
