@@ -1,7 +1,7 @@
 using Assets.Sdk.Source;
+using Assets.TurboRaceFury.Source.Menu;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 namespace Assets.FreewayRacingGTR.Source.Menu
 {
 	public class MenuManager : MonoBehaviour
@@ -14,7 +14,7 @@ namespace Assets.FreewayRacingGTR.Source.Menu
 
 		public GameObject UnlockLevelsButton;
 
-		public List<Assets.TurboRaceFury.Source.Menu.LevelButton> LevelsButtons;
+		public List<LevelButton> LevelsButtons;
 
 		/// <summary>
 		/// Seeds progress so that level 1 is playable on first launch.
@@ -50,10 +50,7 @@ namespace Assets.FreewayRacingGTR.Source.Menu
 				GlobalAppSettings.Instance.UnlockLevels();
 				PlayerPrefs.SetInt("unlocked_level", 12);
 				UnlockLevelsButton.SetActive(false);
-				LevelsButtons.ForEach(delegate(Assets.TurboRaceFury.Source.Menu.LevelButton l)
-				{
-					l.UpdateLocked();
-				});
+				LevelsButtons.ForEach(l => l.UpdateLocked());
 				SdkManager.Instance.SdkPopups.ShowInfo("All levels were unlocked");
 			}
 			else
@@ -96,7 +93,7 @@ namespace Assets.FreewayRacingGTR.Source.Menu
 		/// Locked buttons are ignored; the chosen level goes into "current_level", which
 		/// LevelsHandler reads in the race scene.
 		/// </summary>
-		public void LoadLevel(Assets.TurboRaceFury.Source.Menu.LevelButton levelButton)
+		public void LoadLevel(LevelButton levelButton)
 		{
 			if (!levelButton.IsUnlocked)
 			{

@@ -33,9 +33,7 @@ namespace Assets.Sdk.Source.Utility
 				try
 				{
 					byte[] data = webClient.DownloadData(uri);
-					string value = Encoding.UTF8.GetString(data);
-					T val = JsonConvert.DeserializeObject<T>(value);
-					return val;
+					return JsonConvert.DeserializeObject<T>(Encoding.UTF8.GetString(data));
 				}
 				catch (Exception ex)
 				{
@@ -72,8 +70,7 @@ namespace Assets.Sdk.Source.Utility
 				{
 					webClient.Headers[HttpRequestHeader.ContentType] = "application/json";
 					webClient.Encoding = Encoding.UTF8;
-					string result = webClient.UploadString(uri, "POST", text);
-					return result;
+					return webClient.UploadString(uri, "POST", text);
 				}
 			}
 			catch (Exception ex)

@@ -29,15 +29,7 @@ namespace Assets.TurboRaceFury.Source.Menu
 		public void Start()
 		{
 			// TrimStart drops any leading L, e, v, l or _ characters, so "Level_3" yields 3.
-			LevelNumber = System.Convert.ToInt32(gameObject.name.TrimStart(new char[]
-			{
-				'L',
-				'e',
-				'v',
-				'e',
-				'l',
-				'_'
-			}));
+			LevelNumber = System.Convert.ToInt32(gameObject.name.TrimStart("Level_".ToCharArray()));
 			UpdateLocked();
 			LevelText.text = LevelNumber.ToString();
 		}

@@ -1,7 +1,6 @@
 using Assets.Sdk.Source;
 using Assets.Sdk.Source.AdNetworks.Admob;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 namespace Assets.TurboRaceFury.Source.Tools
@@ -20,7 +19,6 @@ namespace Assets.TurboRaceFury.Source.Tools
 		{
 			Time.timeScale = 1f;
 			yield return Load();
-			yield break;
 		}
 
 		public IEnumerator Load()
@@ -36,14 +34,12 @@ namespace Assets.TurboRaceFury.Source.Tools
 			}
 			yield return new WaitForSeconds(this.LoadDelay);
 			this.asyncOperation.allowSceneActivation = true;
-			yield break;
 		}
 
 		public IEnumerator ShowAds()
 		{
 			SdkManager.Instance.AdmobManager.Show<AdmobInterstitial>();
 			yield return null;
-			yield break;
 		}
 	}
 }
